@@ -219,6 +219,7 @@ public class GameTests
 		Assert.NotNull(Find("Stars"));
 		Assert.Null(Find("MoreGames"));
 		Run("click Restart");
+		Assert.Null(Result());
 		Win();
 		Assert.Equal(2, PlayerPrefs.GetInt("EvilWatcherLock"));
 		Run("wait 3", "click Next");
@@ -239,8 +240,10 @@ public class GameTests
 		Assert.Equal(Count("sound blood") / 10.0f, Value("People"));
 		Win();
 		Assert.Equal("COMPLETE!", Result());
+		float time = Value("Time");
 		Run("wait 150");
 		Assert.Equal("COMPLETE!", Result());
+		Assert.Equal(time, Value("Time"));
 		Assert.NotNull(Find("Next"));
 	}
 
@@ -264,13 +267,13 @@ public class GameTests
 	public void EmptyHealthOrAFallKillsThePlayerOnce()
 	{
 		PlayerPrefs.SetInt("EvilWatcherLock", 12);
-		Play(11);
+		Play(12);
 		Run("wait 24");
 		Assert.Null(Result());
-		Run("wait 2", "axis Vertical 1", "wait 1");
+		Run("wait 2", "axis Vertical 1", "wait 180");
 		Assert.Equal("DEAD!", Result());
 		Assert.Equal(1, Count("sound die"));
-		Assert.Equal(459.69f, Player().position.x);
+		Assert.Equal(114.06f, Player().position.x);
 		Play(1);
 		Player().position = new Vector3(0, -1, 0);
 		Run("wait 1");
@@ -363,6 +366,7 @@ public class GameTests
 		WalkTo(coin);
 		Assert.Equal(1, Count("sound collect"));
 		Assert.Equal(0, Value("People"));
+		Assert.Equal(0, Value("Coins"));
 		Assert.Null(Result());
 	}
 
