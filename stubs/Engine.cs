@@ -71,6 +71,7 @@ namespace UnityEngine
 			}
 
 			Each("LateUpdate");
+			// Objects switched on in this frame start before they can touch anything.
 			Wake();
 			Touch();
 			down = KeyCode.None;
