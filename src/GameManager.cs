@@ -225,7 +225,7 @@ public class GameManager : MonoBehaviour
 		// 100 seconds and 0.04 in 25.
 		healthSlider.value -= healthTimer * Time.deltaTime;
 
-		if(healthSlider.value < 0.0f || playerTransform.position.y < respawnPos)
+		if(healthSlider.value <= 0.0f || playerTransform.position.y < respawnPos)
 		{
 			GameFinished(false,"DEAD!");
 		}
