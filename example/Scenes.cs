@@ -68,7 +68,7 @@ public static class Scenes
 	{
 		GameObject manager = Make("Manager");
 		GameManager gm = manager.AddComponent<GameManager>();
-		GamePositions posser = manager.AddComponent<GamePositions>();
+		GamePositions positions = manager.AddComponent<GamePositions>();
 		Sounder(manager);
 		gm.collectSound = Clip("collect");
 		gm.bloodSound = Clip("blood");
@@ -91,11 +91,11 @@ public static class Scenes
 		cam.AddComponent<TPCamera>();
 		Make(area, null, true, "Respawn");
 
-		posser.coins = new List<GameObject>();
+		positions.coins = new List<GameObject>();
 
 		foreach(int i in poses)
 		{
-			Vector3 pose = area == "Village" ? posser.VillagePos(i) : area == "Desert" ? posser.DesertPos(i) : posser.RocksPos(i);
+			Vector3 pose = area == "Village" ? positions.VillagePos(i) : area == "Desert" ? positions.DesertPos(i) : positions.RocksPos(i);
 			pose.y = 0;
 			Make("Path", null, true, "Path").transform.position = pose + new Vector3(5, 0, 5);
 
@@ -106,7 +106,7 @@ public static class Scenes
 				SphereCollider k = coin.AddComponent<SphereCollider>();
 				k.isTrigger = true;
 				k.radius = 1.0f;
-				posser.coins.Add(coin);
+				positions.coins.Add(coin);
 			}
 		}
 

@@ -76,7 +76,7 @@ public class GameManager : MonoBehaviour
 	#region PLAYER
 	private int currentLevel;
 	private GameObject playerObject;
-	private GamePositions posser;
+	private GamePositions positions;
 	private Transform playerTransform;
 	private float respawnPos = 0.0f;
 	#endregion
@@ -92,29 +92,29 @@ public class GameManager : MonoBehaviour
 
 		switch(currentLevel)
 		{			
-			case 1: SetStats(Mode.Collect,0,50,0.01f,20,30,5.0f,3,posser.VillagePos(0),posser.VillageDir(0));
+			case 1: SetStats(Mode.Collect,0,50,0.01f,20,30,5.0f,3,positions.VillagePos(0),positions.VillageDir(0));
 			break;
-			case 4: SetStats(Mode.KillPeople,15,170,0.02f,15,35,3.0f,0,posser.VillagePos(6),posser.VillageDir(6));
+			case 4: SetStats(Mode.KillPeople,15,170,0.02f,15,35,3.0f,0,positions.VillagePos(6),positions.VillageDir(6));
 			break;
-			case 7: SetStats(Mode.Collect,0,50,0.03f,15,20,5.0f,9,posser.VillagePos(4),posser.VillageDir(4));
+			case 7: SetStats(Mode.Collect,0,50,0.03f,15,20,5.0f,9,positions.VillagePos(4),positions.VillageDir(4));
 			break;
-			case 10: SetStats(Mode.KillPeople,30,190,0.03f,10,30,5.0f,0,posser.VillagePos(3),posser.VillageDir(3));
+			case 10: SetStats(Mode.KillPeople,30,190,0.03f,10,30,5.0f,0,positions.VillagePos(3),positions.VillageDir(3));
 			break;
-			case 2: SetStats(Mode.KillPeople,10,150,0.01f,10,25,4.0f,0,posser.DesertPos(1),posser.DesertDir(1));
+			case 2: SetStats(Mode.KillPeople,10,150,0.01f,10,25,4.0f,0,positions.DesertPos(1),positions.DesertDir(1));
 			break;
-			case 5: SetStats(Mode.Collect,0,50,0.02f,15,25,9.0f,7,posser.DesertPos(2),posser.DesertDir(2));
+			case 5: SetStats(Mode.Collect,0,50,0.02f,15,25,9.0f,7,positions.DesertPos(2),positions.DesertDir(2));
 			break;
-			case 8: SetStats(Mode.KillPeople,25,170,0.03f,5,30,3.0f,0,posser.DesertPos(3),posser.DesertDir(3));
+			case 8: SetStats(Mode.KillPeople,25,170,0.03f,5,30,3.0f,0,positions.DesertPos(3),positions.DesertDir(3));
 			break;
-			case 11: SetStats(Mode.Collect,0,50,0.04f,10,20,8.0f,13,posser.DesertPos(5),posser.DesertDir(5));
+			case 11: SetStats(Mode.Collect,0,50,0.04f,10,20,8.0f,13,positions.DesertPos(5),positions.DesertDir(5));
 			break;
-			case 3: SetStats(Mode.Collect,0,50,0.01f,15,25,7.0f,5,posser.RocksPos(4),posser.RocksDir(4));
+			case 3: SetStats(Mode.Collect,0,50,0.01f,15,25,7.0f,5,positions.RocksPos(4),positions.RocksDir(4));
 			break;
-			case 6: SetStats(Mode.KillPeople,20,180,0.02f,10,20,5.0f,0,posser.RocksPos(2),posser.RocksDir(2));
+			case 6: SetStats(Mode.KillPeople,20,180,0.02f,10,20,5.0f,0,positions.RocksPos(2),positions.RocksDir(2));
 			break;
-			case 9: SetStats(Mode.Collect,0,50,0.03f,10,20,9.0f,11,posser.RocksPos(0),posser.RocksDir(0));
+			case 9: SetStats(Mode.Collect,0,50,0.03f,10,20,9.0f,11,positions.RocksPos(0),positions.RocksDir(0));
 			break;
-			case 12: SetStats(Mode.KillPeople,35,200,0.04f,15,25,4.0f,0,posser.RocksPos(1),posser.RocksDir(1));
+			case 12: SetStats(Mode.KillPeople,35,200,0.04f,15,25,4.0f,0,positions.RocksPos(1),positions.RocksDir(1));
 			break;
 		}		
 	}
@@ -136,7 +136,7 @@ public class GameManager : MonoBehaviour
 		playerObject.transform.position = pos;
 		playerObject.transform.eulerAngles = new Vector3(0,transformY,0);
 		
-		if(mod == Mode.Collect)posser.EnableCoins(CoinCount);
+		if(mod == Mode.Collect)positions.EnableCoins(CoinCount);
 
 		Camera.main.transform.parent = null;
 	}
@@ -156,9 +156,9 @@ public class GameManager : MonoBehaviour
 		attack2Button.onClick.AddListener(playerObject.GetComponent<Player>().Attack2);
 		
 		sounder = GetComponent<AudioSource>();
-		posser = GetComponent<GamePositions>();
+		positions = GetComponent<GamePositions>();
 
-		// Must run after posser and playerObject are set, since SetStats uses both. It must also
+		// Must run after positions and playerObject are set, since SetStats uses both. It must also
 		// run before the mode branch below, which reads the mode it sets.
 		SetLevel();
 					

@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 public class SetCanAttack : StateMachineBehaviour 
 {
-	private Player plyr;
+	private Player player;
 	
 	void Awake()
 	{
-		plyr = FindObjectOfType<Player>();
+		player = FindObjectOfType<Player>();
 	}
 
 	/// <summary>
@@ -17,6 +17,6 @@ public class SetCanAttack : StateMachineBehaviour
 	/// </summary>
 	public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-		plyr.canAttack = true;
+		player.canAttack = true;
     }
 }
