@@ -252,7 +252,7 @@ public class GameManager : MonoBehaviour
 		{
 			yield return new WaitForSeconds(0.2f);
 
-			timeSlider.value = (float)i / (float)tempTimerValue;
+			timeSlider.value = (float)i / tempTimerValue;
 		}
 
 		//loses.
@@ -376,7 +376,7 @@ public class GameManager : MonoBehaviour
 	
 	void SetCoinSlider()
 	{
-		coinSlider.value = (float)collectedCoin / (float)totalCoin;
+		coinSlider.value = (float)collectedCoin / totalCoin;
 
 		if(collectedCoin == totalCoin)
 		{
@@ -409,7 +409,7 @@ public class GameManager : MonoBehaviour
 
 	void SetPeopleSlider()
 	{
-		peopleSlider.value = (float)killedEnemy / (float)enemyToKill;
+		peopleSlider.value = (float)killedEnemy / enemyToKill;
 
 		if(killedEnemy == enemyToKill)
 		{
